@@ -402,12 +402,17 @@ namespace 串口测试
                         return;
                     }
 
-                    //判断修改后是否超出限制范围，如果超出则写入修改前的值
+                    //判断修改后是否超出限制范围，如果超出则恢复修改前的值
                     if ((writeValue < ParaData[ccell.RowIndex].minvalue) || (writeValue > ParaData[ccell.RowIndex].maxvalue))
                     {
+                        if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                            ccell.Value = "n." + preEditValue.ToString("X");
+                        else
+                            ccell.Value = preEditValue;
+
                         Main f1 = (Main)MdiParent;
                         f1.disstatue(ParaName + "-->" + szzccfw);
-                        writeValue = preEditValue;
+                        return;
                     }
                     // Negative values such as -2 are sent as their 16-bit pattern 0xFFFE.
                     RevValue[0] = (ushort)(writeValue);

@@ -414,6 +414,11 @@ namespace 串口测试
             if (ReadLength == 0) ReadLength = 8;
 
             InitializeComponent();
+
+            //采样数据表 tbl_cy
+            dataSet1 = new DataSet();
+            new SqlCeDataAdapter("select * from tbl_cy", conn).Fill(dataSet1.Tables.Add());
+            dataGridView1.DataSource = dataSet1.Tables[0];
         }
 
         /// <summary>
