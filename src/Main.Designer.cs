@@ -63,6 +63,7 @@ namespace 串口测试
             this.波特率ToolStripComboBox,
             this.语言ToolStripMenuItem,
             this.关于ToolStripMenuItem});
+            this.menuStrip1.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.menuStrip1.Name = "menuStrip1";
             // 
             // 参数ToolStripMenuItem

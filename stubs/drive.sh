@@ -11,7 +11,10 @@ dotnet build "$root" -nologo -v q >&2 || exit 1
 gcc -shared -fPIC -o "$tmp/pty-modem.so" "$root/stubs/pty-modem.c" -ldl || exit 1
 socat pty,raw,echo=0,link="$tmp/drive" pty,raw,echo=0,link="$tmp/port" &
 socat_pid=$!
-while [ ! -e "$tmp/drive" ] || [ ! -e "$tmp/port" ]; do sleep 0.1; done
+while [ ! -e "$tmp/drive" ] || [ ! -e "$tmp/port" ]; do
+  kill -0 $socat_pid 2>/dev/null || { echo "drive.sh: socat did not start" >&2; exit 1; }
+  sleep 0.1
+done
 export LD_PRELOAD="$tmp/pty-modem.so" MONO_IOMAP=all DRIVE_PORT=$(readlink -f "$tmp/port")
 mono "$root/stubs/Drive/bin/Debug/net48/Drive.exe" "$tmp/drive" ${DRIVE_REGISTERS:+"$DRIVE_REGISTERS"} > "$tmp/drive.log" &
 drive_pid=$!

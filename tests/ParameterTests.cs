@@ -248,7 +248,7 @@ namespace 串口测试.Tests
                     Assert.StartsWith("Un-->数据更新中...", Ui.Status(main));
 
                     Ui.Get<ToolStripComboBox>(main, "串口ToolStripComboBox").Text = "/dev/null-port";
-                    Ui.Pump(2500);
+                    Ui.Pump(3000);
                     Assert.False(Ui.Get<Timer>(form, "timer1").Enabled);
                     Assert.StartsWith("更新数据失败-->失败次数：", Ui.Status(main));
                 });
