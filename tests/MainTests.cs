@@ -58,6 +58,15 @@ namespace 串口测试.Tests
                     Assert.Equal("Read data", Ui.Get<ToolStripMenuItem>(samp, "ddToolStripMenuItem").Text);
                     Assert.Equal("Parameter 001", Ui.Get<DataGridView>(parameter, "dgv_Pn").Rows[0].Cells[0].Value);
                     Assert.Equal("Alarm:Undervoltage", Ui.Get<ToolStripLabel>(parameter, "tbtn_info").Text);
+                    Assert.Equal("Name", Ui.Get<DataGridView>(p6, "dataGridView1").Columns[0].HeaderText);
+                    Assert.Equal("Data 0", Ui.Get<DataGridView>(samp, "dataGridView1").Columns[1].HeaderText);
+
+                    Ui.Click(main, "中文ToolStripMenuItem");
+                    Assert.Equal("参数", Ui.Get<ToolStripMenuItem>(main, "参数ToolStripMenuItem").Text);
+                    Assert.Equal("名称", Ui.Get<DataGridView>(p6, "dataGridView1").Columns[0].HeaderText);
+                    Assert.Equal("数据采集方式", Ui.Get<DataGridView>(p6, "dataGridView1").Rows[1].Cells[0].Value);
+                    Assert.Equal("读取数据", Ui.Get<ToolStripMenuItem>(samp, "ddToolStripMenuItem").Text);
+                    Ui.Click(main, "englishToolStripMenuItem");
                 });
                 Properties.Settings.Default.Reload();
                 Assert.Equal("en", Properties.Settings.Default.DefaultLanguage);
@@ -65,7 +74,6 @@ namespace 串口测试.Tests
                 {
                     Assert.Equal("Parameter", Ui.Get<ToolStripMenuItem>(main, "参数ToolStripMenuItem").Text);
                     Ui.Click(main, "中文ToolStripMenuItem");
-                    Assert.Equal("参数", Ui.Get<ToolStripMenuItem>(main, "参数ToolStripMenuItem").Text);
                     Assert.Equal("zh-CN", Main.DefaultLanguage);
                 });
             }
