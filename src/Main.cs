@@ -42,6 +42,7 @@ namespace 串口测试
         {
             form.Text = P1Title(form.FormFlag);
             ShowChild(form);
+            form.lang();
         }
 
         private static string P1Title(int formFlag)
@@ -58,7 +59,9 @@ namespace 串口测试
 
         private void 采样数据ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ShowChild(new SampValue(2, "CY", COM.portName, COM.baudRate, 4096, 4096));
+            SampValue form = new SampValue(2, "CY", COM.portName, COM.baudRate, 4096, 4096);
+            ShowChild(form);
+            form.lang();
         }
 
         private void 系统设置P06ToolStripMenuItem_Click(object sender, EventArgs e)

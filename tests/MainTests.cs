@@ -60,6 +60,9 @@ namespace 串口测试.Tests
                     Assert.Equal("Alarm:Undervoltage", Ui.Get<ToolStripLabel>(parameter, "tbtn_info").Text);
                     Assert.Equal("Name", Ui.Get<DataGridView>(p6, "dataGridView1").Columns[0].HeaderText);
                     Assert.Equal("Data 0", Ui.Get<DataGridView>(samp, "dataGridView1").Columns[1].HeaderText);
+                    // Windows opened after the switch come up with its headers too.
+                    Assert.Equal("Name", Ui.Get<DataGridView>(Ui.Open<P1>(main, "系统参数P0EToolStripMenuItem"), "dataGridView1").Columns[0].HeaderText);
+                    Assert.Equal("Data 0", Ui.Get<DataGridView>(Ui.Open<SampValue>(main, "采样数据ToolStripMenuItem"), "dataGridView1").Columns[1].HeaderText);
 
                     Ui.Click(main, "中文ToolStripMenuItem");
                     Assert.Equal("参数", Ui.Get<ToolStripMenuItem>(main, "参数ToolStripMenuItem").Text);
@@ -73,8 +76,10 @@ namespace 串口测试.Tests
                 Ui.WithMain(main =>
                 {
                     Assert.Equal("Parameter", Ui.Get<ToolStripMenuItem>(main, "参数ToolStripMenuItem").Text);
+                    Assert.Equal("Name", Ui.Get<DataGridView>(Ui.Open<P1>(main, "电机参数P0FToolStripMenuItem"), "dataGridView1").Columns[0].HeaderText);
                     Ui.Click(main, "中文ToolStripMenuItem");
                     Assert.Equal("zh-CN", Main.DefaultLanguage);
+                    Assert.Equal("名称", Ui.Get<DataGridView>(Ui.Open<P1>(main, "系统设置P06ToolStripMenuItem"), "dataGridView1").Columns[0].HeaderText);
                 });
             }
             finally
