@@ -60,7 +60,7 @@ namespace 串口测试.Tests
                     Assert.Equal("Alarm:Undervoltage", Ui.Get<ToolStripLabel>(parameter, "tbtn_info").Text);
                     Assert.Equal("Name", Ui.Get<DataGridView>(p6, "dataGridView1").Columns[0].HeaderText);
                     Assert.Equal("Data 0", Ui.Get<DataGridView>(samp, "dataGridView1").Columns[1].HeaderText);
-                    // Windows opened after the switch come up with its headers too.
+                    // Windows opened after the switch come up with English headers too.
                     Assert.Equal("Name", Ui.Get<DataGridView>(Ui.Open<P1>(main, "系统参数P0EToolStripMenuItem"), "dataGridView1").Columns[0].HeaderText);
                     Assert.Equal("Data 0", Ui.Get<DataGridView>(Ui.Open<SampValue>(main, "采样数据ToolStripMenuItem"), "dataGridView1").Columns[1].HeaderText);
 
