@@ -187,6 +187,7 @@ namespace 串口测试.Tests
             string file = Path.Combine(desktop, "user.xls");
             Directory.CreateDirectory(desktop);
             File.Delete(file);
+            string userDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
             Properties.Settings.Default.UserFileName = "";
             Ui.WriteRegisters(2, 77);
@@ -228,6 +229,7 @@ namespace 串口测试.Tests
                 Properties.Settings.Default.UserFileName = "";
                 Properties.Settings.Default.Save();
                 Directory.Delete(desktop, true);
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", userDesktop);
             }
         }
 
