@@ -523,8 +523,8 @@ namespace 串口测试
                 {
 
                     // This is a linear scan where the first matching code wins. A duplicate code
-                    // later in the file is never returned.
-                    if (AlarmClassList[i].val == val)
+                    // later in the file is never returned. Entries after a failed line stay null.
+                    if (AlarmClassList[i] != null && AlarmClassList[i].val == val)
 
                     {
 
@@ -549,9 +549,9 @@ namespace 串口测试
 
             }
 
-            // If the code is unknown, the list was never loaded, or the matched text is empty, the
-            // result is the decimal code. For example, 12 returns "12".
-            if (text == "")
+            // If the code is unknown, the list was never loaded, or the matched text is empty or
+            // missing, the result is the decimal code. For example, 12 returns "12".
+            if (string.IsNullOrEmpty(text))
 
                 text = val.ToString();
 

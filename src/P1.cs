@@ -364,18 +364,19 @@ namespace 串口测试
             //判断操作的是表格1中的参数列
             if (e.ColumnIndex == 3)
             {
-                // The edited row index also selects the register: SartAddress + row.
-                int cIndex = dataGridView1.CurrentRow.Index;
+                // The edited row's place in the table, not in the grid that a click on a column
+                // header may have sorted, selects the parameter and the register: SartAddress + row.
+                int cIndex = dt.Rows.IndexOf(((DataRowView)dataGridView1.CurrentRow.DataBoundItem).Row);
                 DataGridViewCell ccell = dataGridView1.CurrentCell;
                 //如果当前数据区超出1区参数范围则返回
-                if (!(ccell.RowIndex < ReadLength))
+                if (!(cIndex < ReadLength))
                 {
                     return;
                 }
                 try
                 {
                     //判断参数的数据显示格式进行设置
-                    if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                    if (ParaData[cIndex].dispformat / 128 == 1)
                     {
                         string datatxt = ccell.Value.ToString();
                         char[] fendelineParameter = new char[1] { '.' };
@@ -389,10 +390,10 @@ namespace 串口测试
                         writeValue = int.Parse(ccell.Value.ToString(), System.Globalization.NumberStyles.Integer);
                     }
                     //判断参数操作位，不允许操作的参数恢复修改前的值
-                    if (ParaData[ccell.RowIndex].operation == 0)
+                    if (ParaData[cIndex].operation == 0)
                     {
 
-                        if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                        if (ParaData[cIndex].dispformat / 128 == 1)
                             ccell.Value = "n." + preEditValue.ToString("X");
                         else
                             ccell.Value = preEditValue;
@@ -403,9 +404,9 @@ namespace 串口测试
                     }
 
                     //判断修改后是否超出限制范围，如果超出则恢复修改前的值
-                    if ((writeValue < ParaData[ccell.RowIndex].minvalue) || (writeValue > ParaData[ccell.RowIndex].maxvalue))
+                    if ((writeValue < ParaData[cIndex].minvalue) || (writeValue > ParaData[cIndex].maxvalue))
                     {
-                        if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                        if (ParaData[cIndex].dispformat / 128 == 1)
                             ccell.Value = "n." + preEditValue.ToString("X");
                         else
                             ccell.Value = preEditValue;
@@ -417,22 +418,22 @@ namespace 串口测试
                     // Negative values such as -2 are sent as their 16-bit pattern 0xFFFE.
                     RevValue[0] = (ushort)(writeValue);
                     //设置寄存器并返回成功和失败信息
-                    if (mb.SendFc16(1, (ushort)(SartAddress + ccell.RowIndex), 1, RevValue))
+                    if (mb.SendFc16(1, (ushort)(SartAddress + cIndex), 1, RevValue))
                     {
                         // The register is read back after the write, so the cell shows what the
                         // drive actually holds rather than what was typed.
-                        if (mb.SendFc3(1, 3, (ushort)(SartAddress + ccell.RowIndex), 1, ref RevValue))
+                        if (mb.SendFc3(1, 3, (ushort)(SartAddress + cIndex), 1, ref RevValue))
                         {
                             //判断写入值的数据格式
                             writeValue = RevValue[0];
-                            if (ParaData[ccell.RowIndex].dispformat % 128 == 0)
+                            if (ParaData[cIndex].dispformat % 128 == 0)
                                 writeValue = (int)RevValue[0];
-                            else if (ParaData[ccell.RowIndex].dispformat % 128 == 1)
+                            else if (ParaData[cIndex].dispformat % 128 == 1)
                                 writeValue = (short)RevValue[0];
                             else
                                 writeValue = (int)RevValue[0];
                             //判断显示格式
-                            if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                            if (ParaData[cIndex].dispformat / 128 == 1)
                                 ccell.Value = "n." + writeValue.ToString("X"); //带格式
                             else
                                 ccell.Value = writeValue;                      //不带格式
@@ -450,7 +451,7 @@ namespace 串口测试
                     else
                     {
                         //写入失败之后的退回操作
-                        if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                        if (ParaData[cIndex].dispformat / 128 == 1)
                             ccell.Value = "n." + preEditValue.ToString("X"); //带格式
                         else
                             ccell.Value = preEditValue;                      //不带格式
@@ -464,7 +465,7 @@ namespace 串口测试
                 {
                     // Any parse or conversion error lands here. The cell reverts to the value from
                     // before the edit.
-                    if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                    if (ParaData[cIndex].dispformat / 128 == 1)
                         ccell.Value = "n." + preEditValue.ToString("X"); //带格式
                     else
                         ccell.Value = preEditValue;                      //不带格式
@@ -482,17 +483,17 @@ namespace 串口测试
             {
                 // Only the preEditValue captured below is used. The edit itself is never cancelled
                 // here.
-                int rIndex = dataGridView1.CurrentRow.Index;
+                int rIndex = dt.Rows.IndexOf(((DataRowView)dataGridView1.CurrentRow.DataBoundItem).Row);
                 DataGridViewCell ccell = dataGridView1.CurrentCell;
                 //如果当前数据区超出1区参数范围则不执行
-                if (!(ccell.RowIndex < ReadLength))
+                if (!(rIndex < ReadLength))
                 {
                     return;
                 }
                 try
                 {
                     //判断参数的数据显示格式进行设置
-                    if (ParaData[ccell.RowIndex].dispformat / 128 == 1)
+                    if (ParaData[rIndex].dispformat / 128 == 1)
                     {
                         string datatxt = ccell.Value.ToString();
                         char[] fendelineParameter = new char[1] { '.' };
@@ -506,6 +507,9 @@ namespace 串口测试
                 }
                 catch
                 {
+                    // A hex cell still holding the database's text, without the "n." prefix, is
+                    // restored to its own row's value, not to an earlier cell's.
+                    preEditValue = ParaData[rIndex].currentvlaue;
                     Main f1 = (Main)MdiParent;
                     f1.disstatue(ParaName + "-->" + sjwx);
                 }

@@ -141,7 +141,7 @@ namespace 串口测试
         string NameP8 = "输入点状态";
         /// <summary>
         /// Index 0 holds the full file path and index 1 the bare file name. The save button tests
-        /// index 0 against an empty string.
+        /// index 0 for no file, null or empty.
         /// </summary>
         public string[] wenjian = new string[200];
 
@@ -494,12 +494,15 @@ namespace 串口测试
                 t++;
             }
 
-            // These four rows are named by fixed index, outside the group loop. The table must
-            // hold at least 187 rows, or this indexing throws.
-            dt.Rows[183][0] = "Reserved";
-            dt.Rows[184][0] = "Reserved";
-            dt.Rows[185][0] = "Input Point Status";
-            dt.Rows[186][0] = "Input Point Status";
+            // These four rows are named by fixed index, outside the group loop, once the table
+            // holds them.
+            if (dt.Rows.Count > 186)
+            {
+                dt.Rows[183][0] = "Reserved";
+                dt.Rows[184][0] = "Reserved";
+                dt.Rows[185][0] = "Input Point Status";
+                dt.Rows[186][0] = "Input Point Status";
+            }
         }
 
         //名字语言切换--中文
@@ -813,7 +816,7 @@ namespace 串口测试
                 // With no file chosen yet, the save goes to myfile.xls on the desktop. The full
                 // path is recorded against address P0-00 and the bare name against P0-01, the same
                 // pairing savewjm uses.
-                if (path == "")
+                if (string.IsNullOrEmpty(path))
                 {
                     string path12 = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                     path = path12 + "\\myfile.xls";
@@ -863,7 +866,7 @@ namespace 串口测试
             {
                 //文件名为空判断
                 string path = wenjian[0];
-                if (path == "")
+                if (string.IsNullOrEmpty(path))
                 {
                     string path12 = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                     path = path12 + "\\myfile.xls";
@@ -966,49 +969,59 @@ namespace 串口测试
         private void dkwj()
         {
             conn.Open();
-            DataRowCollection[] dr = new DataRowCollection[10];
-            string[] values = new string[10];
-            // Seven tables are touched. For "CZ", j = 0..5 gives tbl_P00..tbl_P05 and j = 6 jumps
-            // to tbl_P08. For "AM" the same names get a trailing "1", such as tbl_P001 and
-            // tbl_P081. Any other sfxl leaves the name null.
-            for (int j = 0; j < 7; j++)
+            try
             {
-
-                if (COM.sfxl.Equals("CZ"))
+                DataRowCollection[] dr = new DataRowCollection[10];
+                string[] values = new string[10];
+                // Seven tables are touched. For "CZ", j = 0..5 gives tbl_P00..tbl_P05 and j = 6 jumps
+                // to tbl_P08. For "AM" the same names get a trailing "1", such as tbl_P001 and
+                // tbl_P081. Any other sfxl leaves the name null.
+                for (int j = 0; j < 7; j++)
                 {
-                    values[j] = "tbl_P0" + j.ToString();
-                    if (j == 6)
-                        values[j] = "tbl_P0" + (j + 2).ToString();
-                }
-                else if (COM.sfxl.Equals("AM"))
-                {
-                    values[j] = "tbl_P0" + j.ToString() + "1";
-                    if (j == 6)
-                        values[j] = "tbl_P0" + (j + 2).ToString() + "1";
-                }
 
-                for (int i = 0; i < dr[j].Count; i++)
-                {
-                    //行数不变修改第4列文件数据
-                    dr[j][i][4] = dr[j][i][3];
-                    string column1 = dr[j][i][1].ToString();
-                    string column3 = "文件数据";
-                    string column5 = dr[j][i][3].ToString();
+                    if (COM.sfxl.Equals("CZ"))
+                    {
+                        values[j] = "tbl_P0" + j.ToString();
+                        if (j == 6)
+                            values[j] = "tbl_P0" + (j + 2).ToString();
+                    }
+                    else if (COM.sfxl.Equals("AM"))
+                    {
+                        values[j] = "tbl_P0" + j.ToString() + "1";
+                        if (j == 6)
+                            values[j] = "tbl_P0" + (j + 2).ToString() + "1";
+                    }
 
-                    //数据库语句
-                    string sql = string.Format("update " + values[j] + " set " + column3 + "=@" + column3 + " where 地址= @地址");
-                    SqlCeCommand cmd = new SqlCeCommand(sql, conn);
-                    cmd.Parameters.Clear();
-                    cmd.Parameters.Add(new SqlCeParameter("@" + column3, column5));
-                    cmd.Parameters.Add(new SqlCeParameter("@地址", column1));
-                    SqlCeTransaction sCmd = conn.BeginTransaction();
-                    cmd.Transaction = sCmd;
-                    cmd.ExecuteNonQuery();
-                    sCmd.Commit();
+                    // The rows of each table come from the database, read on the shared connection.
+                    DataTable table = new DataTable();
+                    new SqlCeDataAdapter("select * from " + values[j], conn).Fill(table);
+                    dr[j] = table.Rows;
+                    for (int i = 0; i < dr[j].Count; i++)
+                    {
+                        //行数不变修改第4列文件数据
+                        dr[j][i][4] = dr[j][i][3];
+                        string column1 = dr[j][i][1].ToString();
+                        string column3 = "文件数据";
+                        string column5 = dr[j][i][3].ToString();
 
+                        //数据库语句
+                        string sql = string.Format("update " + values[j] + " set " + column3 + "=@" + column3 + " where 地址= @地址");
+                        SqlCeCommand cmd = new SqlCeCommand(sql, conn);
+                        cmd.Parameters.Clear();
+                        cmd.Parameters.Add(new SqlCeParameter("@" + column3, column5));
+                        cmd.Parameters.Add(new SqlCeParameter("@地址", column1));
+                        SqlCeTransaction sCmd = conn.BeginTransaction();
+                        cmd.Transaction = sCmd;
+                        cmd.ExecuteNonQuery();
+                        sCmd.Commit();
+
+                    }
                 }
             }
-            conn.Close();
+            finally
+            {
+                conn.Close();
+            }
         }
 
         private void xrdqz(DataGridViewCell clickedCell)
@@ -1138,40 +1151,43 @@ namespace 串口测试
             IWorkbook workbook = null;
             string st = strFileName;
             FileStream fs = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
-
-            // ".xlsx" is tested first because every ".xlsx" name also contains ".xls". In the
-            // other order, a 2007 workbook would be handed to the 2003 reader. A name containing
-            // neither gives no workbook, and the next line then fails.
-            if (st.IndexOf(".xlsx") > 0) // 2007版本
-                workbook = new XSSFWorkbook(fs);
-            else if (st.IndexOf(".xls") > 0) // 2003版本
-                workbook = new HSSFWorkbook(fs);
-            ISheet sheet = workbook.GetSheetAt(0);//得到excel表中第一个工作表
-
-            IRow row;
-            string[] Address = new string[187];
-            string[] arry = new string[187];
-            // 187 matches the row count this form assumes for the parameter table, the same bound
-            // that makes dt.Rows[186] the last named row. Spreadsheet row i+1 is read so that row
-            // 0, the title row written by NSaveE, is skipped.
-            for (int i = 0; i < 187; i++)
+            try
             {
-                row = sheet.GetRow(i + 1);
-                if (row != null)
-                {
-                    // Column 1 holds the parameter address and column 4 the value, the same column
-                    // positions NSaveE writes. A row that exists but lacks either cell throws
-                    // here.
-                    Address[i] = row.GetCell(1).ToString();
-                    arry[i] = row.GetCell(4).ToString();
-                }
-            }
+                // ".xlsx" is tested first because every ".xlsx" name also contains ".xls". In the
+                // other order, a 2007 workbook would be handed to the 2003 reader. A name containing
+                // neither gives no workbook, and the next line then fails.
+                if (st.IndexOf(".xlsx") > 0) // 2007版本
+                    workbook = new XSSFWorkbook(fs);
+                else if (st.IndexOf(".xls") > 0) // 2003版本
+                    workbook = new HSSFWorkbook(fs);
+                ISheet sheet = workbook.GetSheetAt(0);//得到excel表中第一个工作表
 
-            // The stream is closed only after parsing. An exception anywhere above leaves the file
-            // handle open.
-            opendata1(Address, arry);
-            //关闭流
-            fs.Close();
+                IRow row;
+                string[] Address = new string[187];
+                string[] arry = new string[187];
+                // 187 matches the row count this form assumes for the parameter table, the same bound
+                // that makes dt.Rows[186] the last named row. Spreadsheet row i+1 is read so that row
+                // 0, the title row written by NSaveE, is skipped.
+                for (int i = 0; i < 187; i++)
+                {
+                    row = sheet.GetRow(i + 1);
+                    if (row != null)
+                    {
+                        // Column 1 holds the parameter address and column 4 the value, the same column
+                        // positions NSaveE writes. A row that exists but lacks either cell gives an
+                        // empty text.
+                        Address[i] = Convert.ToString(row.GetCell(1));
+                        arry[i] = Convert.ToString(row.GetCell(4));
+                    }
+                }
+
+                opendata1(Address, arry);
+            }
+            finally
+            {
+                //关闭流: after parsing, and also when anything above throws
+                fs.Close();
+            }
         }
 
         private void opendata1(string[] Address, string[] arry)

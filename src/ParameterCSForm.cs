@@ -515,6 +515,7 @@ namespace 串口测试
             dgv.Columns[9].Visible = false;
             dgv.Columns[10].Visible = false;
             dgv.Columns[0].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            dgv.Columns[1].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             dgv.Columns[2].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             dgv.Columns[3].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             dgv.Columns[4].SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
@@ -1074,12 +1075,14 @@ namespace 串口测试
                     }
                     else
                     {
+                       tmpDgv.CurrentCell.Value = CellValueOld;
                        MainFrm.disstatue("Un-->"
                            + LanguageClass.szjcqsb + "-->" + mb.modbusStatus);
                     }
                 }
                 else
                 {
+                    tmpDgv.CurrentCell.Value = CellValueOld;
                     MainFrm.disstatue("Un-->"
                         + LanguageClass.szjcqsb + "-->" + mb.modbusStatus);
                 }
@@ -1132,12 +1135,14 @@ namespace 串口测试
                     }
                     else
                     {
+                        tmpDgv.CurrentCell.Value = CellValueOld;
                         MainFrm.disstatue("Un-->"
                             + LanguageClass.szjcqsb + "-->" + mb.modbusStatus);
                     }
                 }
                 else
                 {
+                    tmpDgv.CurrentCell.Value = CellValueOld;
                     MainFrm.disstatue("Un-->"
                         + LanguageClass.szjcqsb + "-->" + mb.modbusStatus);
                 }

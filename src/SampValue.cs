@@ -1001,6 +1001,7 @@ namespace 串口测试
                     }
                     icyz++;
                 }
+                sr.Close();
 
                 // After parsing, the loaded rows are written to tbl_cy, but only when COM.sfxl
                 // equals "CZ", the same as in SaveData.

@@ -50,6 +50,12 @@ namespace 串口测试.Tests
                 Assert.Equal(new ushort[] { 1000, 0x1B }, Ui.ReadRegisters(0x0603, 2));
                 Assert.Equal(65516, Ui.ReadRegisters(0x0609, 1)[0]);
                 Assert.Equal("n.1B", grid.Rows[4].Cells[3].Value);
+
+                // Sorted by address, descending, grid row 1 is P6-30: its own limits and register.
+                Ui.ClickHeader(grid, 1);
+                Ui.ClickHeader(grid, 1);
+                Ui.Edit(grid, 1, 3, "7");
+                Assert.Equal(new ushort[] { 0, 7 }, new[] { Ui.ReadRegisters(0x0601, 1)[0], Ui.ReadRegisters(0x061E, 1)[0] });
             });
         }
     }

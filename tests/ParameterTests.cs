@@ -5,6 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using Xunit;
 using 串口测试.NewFolder1;
 
@@ -137,6 +139,9 @@ namespace 串口测试.Tests
             {
                 ParameterCSForm form = Open(main, "tpg_P1");
                 DataGridView block = Grid(form, "dgv_P001"), pn = Grid(form, "dgv_Pn");
+                // The address header does not sort: row 4 stays Pn005, with its limits and register.
+                Ui.ClickHeader(block, 1);
+                Ui.ClickHeader(block, 1);
                 Ui.Edit(block, 4, 3, "-20");
                 Assert.Equal("Pn005-->设置寄存器成功", Ui.Status(main));
                 Assert.Equal(65516, Ui.ReadRegisters(5, 1)[0]);
@@ -204,10 +209,17 @@ namespace 串口测试.Tests
                     Assert.Equal(new[] { "请选择保存数据" }, Ui.Answer(() => Ui.Click(save, "btnSaveOK")));
                     Ui.Get<CheckBox>(save, "chbFileValue").Checked = true;
                     Assert.Equal(new[] { "保存Excel文件成功！" }, Ui.Answer(() => Ui.Click(save, "btnSaveOK"), file));
+                    // A user data cell the user blanked in the file opens as empty.
+                    HSSFWorkbook book;
+                    using (FileStream stream = File.OpenRead(file)) book = new HSSFWorkbook(stream);
+                    IRow blanked = book.GetSheetAt(0).GetRow(3);
+                    blanked.RemoveCell(blanked.GetCell(4));
+                    using (FileStream stream = File.Create(file)) book.Write(stream);
 
                     Ui.Edit(block, 0, 4, "6");
                     Assert.Equal(new[] { "文件已打开" }, Ui.Answer(() => Ui.Click(form, "tbtn_open"), file));
                     Assert.Equal("5", block.Rows[0].Cells[4].Value);
+                    Assert.Equal("", block.Rows[2].Cells[4].Value);
                     Assert.Equal("5", pn.Rows[0].Cells[4].Value);
                     Assert.Equal("参数 - " + file, form.Text);
 

@@ -148,6 +148,15 @@ namespace 串口测试.Tests
         }
 
         /// <summary>
+        /// A click on a column's header, as a user sorts a grid by it.
+        /// </summary>
+        public static void ClickHeader(DataGridView grid, int column)
+        {
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid,
+                new object[] { new DataGridViewCellMouseEventArgs(column, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+        }
+
+        /// <summary>
         /// The drive stand-in's registers, written or read by the test itself.
         /// </summary>
         public static void WriteRegisters(ushort start, params ushort[] values)

@@ -118,9 +118,9 @@ namespace 串口测试.NewFolder1
                 {
 
                     cell[j] = (HSSFCell)row.CreateCell(j);
-                    // An empty cell throws here because Value is null, and this includes a new-row
-                    // placeholder at the end of the grid.
-                    cell[j].SetCellValue(dgv.Rows[i].Cells[j].Value.ToString());
+                    // An empty cell, such as one of the new-row placeholder at the end of the grid,
+                    // is written as an empty text.
+                    cell[j].SetCellValue(Convert.ToString(dgv.Rows[i].Cells[j].Value));
                 }
             }
 
@@ -139,36 +139,42 @@ namespace 串口测试.NewFolder1
             String fileExt = strFileName;
             //文件名，绝对或者相对路径
             FileStream fs = new FileStream(fileExt, FileMode.Open, FileAccess.Read);
-            // The ".xlsx" test must come first because ".xls" also matches any ".xlsx" name.
-            if (fileExt.IndexOf(".xlsx") > 0)
+            try
             {
-                //把xlsx文件读入workbook变量里，之后就可以关闭了
-                book = new XSSFWorkbook(fs);
-            }
-            else if (fileExt.IndexOf(".xls") > 0)
-            {
-                //把xls文件读入workbook变量里，之后就可以关闭了
-                book = new HSSFWorkbook(fs);
-            }
-            // When the name holds neither extension, book stays null and this line throws.
-            sheet = book.GetSheetAt(0);
-
-            //一行一行读取
-            int rowNum = sheet.LastRowNum;
-            // LastRowNum is zero-based and row 0 is the header, so a sheet with a header and 5
-            // data rows gives LastRowNum 5 and 5 values.
-            val = new string[rowNum];
-            for (int i = 0; i < rowNum; i++)
-            {
-                row = sheet.GetRow(i + 1);
-                if (row != null)
+                // The ".xlsx" test must come first because ".xls" also matches any ".xlsx" name.
+                if (fileExt.IndexOf(".xlsx") > 0)
                 {
-                    // Only column 4 is read back, the column the save methods fill from column 3
-                    // when is3 is set. A missing row leaves its entry null.
-                    val[i] = row.GetCell(4).ToString();
+                    //把xlsx文件读入workbook变量里，之后就可以关闭了
+                    book = new XSSFWorkbook(fs);
+                }
+                else if (fileExt.IndexOf(".xls") > 0)
+                {
+                    //把xls文件读入workbook变量里，之后就可以关闭了
+                    book = new HSSFWorkbook(fs);
+                }
+                // When the name holds neither extension, book stays null and this line throws.
+                sheet = book.GetSheetAt(0);
+
+                //一行一行读取
+                int rowNum = sheet.LastRowNum;
+                // LastRowNum is zero-based and row 0 is the header, so a sheet with a header and 5
+                // data rows gives LastRowNum 5 and 5 values.
+                val = new string[rowNum];
+                for (int i = 0; i < rowNum; i++)
+                {
+                    row = sheet.GetRow(i + 1);
+                    if (row != null)
+                    {
+                        // Only column 4 is read back, the column the save methods fill from column 3
+                        // when is3 is set. A missing row leaves its entry null, a blank cell empty.
+                        val[i] = Convert.ToString(row.GetCell(4));
+                    }
                 }
             }
-            fs.Close();
+            finally
+            {
+                fs.Close();
+            }
         }
 
 
