@@ -588,13 +588,13 @@ namespace 串口测试
     public struct Pdata   // Pn数据结构
     {
         public ushort defaultvalue;
-        public string currentvlaue;
+        public string currentvalue;
         public string filevalue;
         public ushort minvalue;
         public ushort maxvalue;
         public int operation;
         public int dispformat;
-        public string declear;
+        public string description;
         public string address;
         public string name;
     }

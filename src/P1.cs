@@ -14,24 +14,24 @@ namespace 串口测试
         private string ParaName;
         private string ComName;
         private int baudrate;
-        private ushort SartAddress;
+        private ushort StartAddress;
         private ushort ReadLength;
         private bool needupdata;
 
         /// <summary>
         /// One entry per parameter row, filled from the database columns in the order name,
         /// address, default, current, min, max, description, operation, display format. The entry
-        /// at index i always describes the register at SartAddress + i.
+        /// at index i always describes the register at StartAddress + i.
         /// </summary>
         public struct Pdata
         {
             public int defaultvalue;
-            public int currentvlaue;
+            public int currentvalue;
             public int minvalue;
             public int maxvalue;
             public int operation;
             public int dispformat;
-            public string declear;
+            public string description;
             public string address;
             public string name;
         }
@@ -86,13 +86,13 @@ namespace 串口测试
         private System.ComponentModel.IContainer components = null;
 
         public P1(int pFormFlag , string pParaName, string pComName, int pbaudrate ,
-            ushort pSartAddress, ushort pReadLength ,bool pneedupdata)
+            ushort pStartAddress, ushort pReadLength ,bool pneedupdata)
         {
             FormFlag = pFormFlag;
             ParaName = pParaName;
             ComName = pComName;
             baudrate = pbaudrate;
-            SartAddress = pSartAddress;
+            StartAddress = pStartAddress;
             ReadLength = pReadLength;
             needupdata = pneedupdata;
             
@@ -184,10 +184,10 @@ namespace 串口测试
                 // int.Parse throws on an empty or non-numeric cell, so every numeric column must
                 // be filled for every row.
                 ParaData[i].defaultvalue = int.Parse( R[2].ToString(), System.Globalization.NumberStyles.Integer);    //默认值
-                ParaData[i].currentvlaue = int.Parse( R[3].ToString(), System.Globalization.NumberStyles.Integer);    //当前值
+                ParaData[i].currentvalue = int.Parse( R[3].ToString(), System.Globalization.NumberStyles.Integer);    //当前值
                 ParaData[i].minvalue = int.Parse(R[4].ToString(), System.Globalization.NumberStyles.Integer);         //最小值
                 ParaData[i].maxvalue = int.Parse(R[5].ToString(), System.Globalization.NumberStyles.Integer);         //最大值
-                ParaData[i].declear = R[6].ToString();              //参数说明
+                ParaData[i].description = R[6].ToString();              //参数说明
                 ParaData[i].operation = int.Parse(R[7].ToString(), System.Globalization.NumberStyles.Integer);        //操作允许
                 // dispformat is stored as hex text. For example "81" gives 129: 129 / 128 == 1
                 // selects "n." plus hex display, and 129 % 128 == 1 selects a signed 16-bit read.
@@ -249,12 +249,12 @@ namespace 串口测试
 
                 //提取每一行的数据
                 ParaData[i].defaultvalue = int.Parse(SValue[2].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].currentvlaue = int.Parse(SValue[3].ToString(), System.Globalization.NumberStyles.Integer);
+                ParaData[i].currentvalue = int.Parse(SValue[3].ToString(), System.Globalization.NumberStyles.Integer);
                 ParaData[i].minvalue = int.Parse(SValue[4].ToString(), System.Globalization.NumberStyles.Integer);
                 ParaData[i].maxvalue = int.Parse(SValue[5].ToString(), System.Globalization.NumberStyles.Integer);
                 ParaData[i].operation = int.Parse(SValue[7].ToString(), System.Globalization.NumberStyles.Integer);
                 ParaData[i].dispformat = int.Parse(SValue[8].ToString(), System.Globalization.NumberStyles.HexNumber);
-                ParaData[i].declear = SValue[6].ToString();
+                ParaData[i].description = SValue[6].ToString();
                 ParaData[i].name = SValue[0].ToString();
                 ParaData[i].address = SValue[1].ToString();
                 i++;
@@ -269,17 +269,17 @@ namespace 串口测试
                 if (ParaData[i].dispformat / 128 == 1)
                 {
                     R[2] = "n." + ParaData[i].defaultvalue.ToString();
-                    R[3] = "n." + ParaData[i].currentvlaue;
+                    R[3] = "n." + ParaData[i].currentvalue;
                 }
                 else
                 {
                     R[2] = ParaData[i].defaultvalue.ToString();
-                    R[3] = ParaData[i].currentvlaue;
+                    R[3] = ParaData[i].currentvalue;
                 }
 
                 R[4] = ParaData[i].minvalue;
                 R[5] = ParaData[i].maxvalue;
-                R[6] = ParaData[i].declear;
+                R[6] = ParaData[i].description;
                 i++;
             }
 
@@ -304,7 +304,7 @@ namespace 串口测试
             if (mb.Open(ComName, baudrate, 8, Parity.Even, StopBits.One))
             {
                 //读取寄存器
-                if (mb.SendFc3(1, 3, SartAddress, ReadLength, ref RevValue))
+                if (mb.SendFc3(1, 3, StartAddress, ReadLength, ref RevValue))
                 {
 
                     //判断数据格式进行显示
@@ -313,11 +313,11 @@ namespace 串口测试
                         // The low 7 bits of dispformat pick how the raw register is widened. 1
                         // sign-extends, so 0xFFFE becomes -2, and anything else keeps 65534.
                         if (ParaData[i].dispformat % 128 == 0)
-                            ParaData[i].currentvlaue = (int)RevValue[i];
+                            ParaData[i].currentvalue = (int)RevValue[i];
                         else if (ParaData[i].dispformat % 128 == 1)
-                            ParaData[i].currentvlaue = (short)RevValue[i];
+                            ParaData[i].currentvalue = (short)RevValue[i];
                         else
-                            ParaData[i].currentvlaue = (int)RevValue[i];
+                            ParaData[i].currentvalue = (int)RevValue[i];
                     }
                     j = 0;
 
@@ -330,11 +330,11 @@ namespace 串口测试
                         {
                             // Hex display writes, for example, 255 as "n.FF". CellBeginEdit and
                             // CellEndEdit parse back the part after the '.' as hex.
-                            R[3] = "n." + ParaData[j].currentvlaue.ToString("X");
+                            R[3] = "n." + ParaData[j].currentvalue.ToString("X");
                         }
                         else
                         {
-                            R[3] = ParaData[j].currentvlaue.ToString();
+                            R[3] = ParaData[j].currentvalue.ToString();
                         }
                         j++;
                     }
@@ -365,7 +365,7 @@ namespace 串口测试
             if (e.ColumnIndex == 3)
             {
                 // The edited row's place in the table, not in the grid that a click on a column
-                // header may have sorted, selects the parameter and the register: SartAddress + row.
+                // header may have sorted, selects the parameter and the register: StartAddress + row.
                 int cIndex = dt.Rows.IndexOf(((DataRowView)dataGridView1.CurrentRow.DataBoundItem).Row);
                 DataGridViewCell ccell = dataGridView1.CurrentCell;
                 //如果当前数据区超出1区参数范围则返回
@@ -418,11 +418,11 @@ namespace 串口测试
                     // Negative values such as -2 are sent as their 16-bit pattern 0xFFFE.
                     RevValue[0] = (ushort)(writeValue);
                     //设置寄存器并返回成功和失败信息
-                    if (mb.SendFc16(1, (ushort)(SartAddress + cIndex), 1, RevValue))
+                    if (mb.SendFc16(1, (ushort)(StartAddress + cIndex), 1, RevValue))
                     {
                         // The register is read back after the write, so the cell shows what the
                         // drive actually holds rather than what was typed.
-                        if (mb.SendFc3(1, 3, (ushort)(SartAddress + cIndex), 1, ref RevValue))
+                        if (mb.SendFc3(1, 3, (ushort)(StartAddress + cIndex), 1, ref RevValue))
                         {
                             //判断写入值的数据格式
                             writeValue = RevValue[0];
@@ -509,7 +509,7 @@ namespace 串口测试
                 {
                     // A hex cell still holding the database's text, without the "n." prefix, is
                     // restored to its own row's value, not to an earlier cell's.
-                    preEditValue = ParaData[rIndex].currentvlaue;
+                    preEditValue = ParaData[rIndex].currentvalue;
                     Main f1 = (Main)MdiParent;
                     f1.disstatue(ParaName + "-->" + sjwx);
                 }
@@ -527,9 +527,9 @@ namespace 串口测试
             // failure count. Reactivating the window does not reset ErrComTimes.
             if (ErrComTimes < 10)
             {
-                // The whole block from SartAddress is read on each tick. This runs on the UI
+                // The whole block from StartAddress is read on each tick. This runs on the UI
                 // thread, so a slow reply blocks the window.
-                if (mb.SendFc3(1, 3, SartAddress, ReadLength, ref RevValue))
+                if (mb.SendFc3(1, 3, StartAddress, ReadLength, ref RevValue))
                 {
                     timecount++;
                     ErrComTimes = 0;
@@ -537,11 +537,11 @@ namespace 串口测试
                     for (i = 0; i < ReadLength; i++)
                     {
                         if (ParaData[i].dispformat % 128 == 0)
-                            ParaData[i].currentvlaue = (int)RevValue[i];
+                            ParaData[i].currentvalue = (int)RevValue[i];
                         else if (ParaData[i].dispformat % 128 == 1)
-                            ParaData[i].currentvlaue = (short)RevValue[i];
+                            ParaData[i].currentvalue = (short)RevValue[i];
                         else
-                            ParaData[i].currentvlaue = (int)RevValue[i];
+                            ParaData[i].currentvalue = (int)RevValue[i];
                     }
                     j = 0;
                     ////显示数据////
@@ -549,11 +549,11 @@ namespace 串口测试
                     {
                         if (ParaData[j].dispformat / 128 == 1)
                         {
-                            R[3] = "n." + ParaData[j].currentvlaue.ToString("X");
+                            R[3] = "n." + ParaData[j].currentvalue.ToString("X");
                         }
                         else
                         {
-                            R[3] = ParaData[j].currentvlaue.ToString();
+                            R[3] = ParaData[j].currentvalue.ToString();
                         }
                         j++;
                     }

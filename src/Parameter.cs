@@ -50,13 +50,13 @@ namespace 串口测试
         public struct Pdata
         {
             public string defaultvalue;
-            public string currentvlaue;
+            public string currentvalue;
             public string filevalue;
             public int minvalue;
             public int maxvalue;
             public short operation;
             public short dispformat;
-            public string declear;
+            public string description;
             public string address;
             public string name;
 
@@ -65,13 +65,13 @@ namespace 串口测试
         public struct Pdata1
         {
             public string defaultvalue;
-            public int currentvlaue;
+            public int currentvalue;
             public int filevalue;
             public int minvalue;
             public int maxvalue;
             public short operation;
             public short dispformat;
-            public string declear;
+            public string description;
             public string address;
             public string name;
 

@@ -47,7 +47,7 @@ namespace 串口测试
         private String ParaName;
         private String ComName;
         private int baudrate;
-        private UInt16 SartAddress;
+        private UInt16 StartAddress;
         private UInt16 ReadLength;
 
         private IContainer components = null;
@@ -398,7 +398,7 @@ namespace 串口测试
         #endregion
 
 
-        public SampValue(int pFormFlag, String pParaName, String pComName, int pbaudrate, UInt16 pSartAddress, UInt16 pReadLength)
+        public SampValue(int pFormFlag, String pParaName, String pComName, int pbaudrate, UInt16 pStartAddress, UInt16 pReadLength)
         {
             FormFlag = pFormFlag;
             ParaName = pParaName;
@@ -406,7 +406,7 @@ namespace 串口测试
             baudrate = pbaudrate;
             // Round the start address down to a multiple of 8, so that each grid row holds one
             // aligned group of 8 registers. For example, 4100 becomes 4096.
-            SartAddress = (UInt16)(pSartAddress - pSartAddress % 8);
+            StartAddress = (UInt16)(pStartAddress - pStartAddress % 8);
             // Round the length down to a multiple of 8 as well, because rows are always filled 8
             // values at a time. For example, 13 becomes 8 and 70 becomes 64.
             ReadLength = (UInt16)(pReadLength - pReadLength % 8);
@@ -560,7 +560,7 @@ namespace 串口测试
 
         private void 位有符号ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(SartAddress, ReadLength);
+            bool b = ReadDataFromCom1(StartAddress, ReadLength);
 
             if (!b) return;
 
@@ -585,7 +585,7 @@ namespace 串口测试
 
         private void 位无符号ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(SartAddress, ReadLength);
+            bool b = ReadDataFromCom1(StartAddress, ReadLength);
 
             if (!b) return;
 
@@ -607,7 +607,7 @@ namespace 串口测试
 
         private void 位有符号ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(SartAddress, ReadLength);
+            bool b = ReadDataFromCom1(StartAddress, ReadLength);
             if (!b) return;
 
             //显示读出的数据
@@ -649,7 +649,7 @@ namespace 串口测试
 
         private void 位无符号ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(SartAddress, ReadLength);
+            bool b = ReadDataFromCom1(StartAddress, ReadLength);
 
             if (!b) return;
 

@@ -14,7 +14,7 @@ namespace 串口测试
         private string ParaName;
         private string ComName;
         private int baudrate;
-        private ushort SartAddress;
+        private ushort StartAddress;
         private ushort ReadLength;
 
         /// <summary>
@@ -28,13 +28,13 @@ namespace 串口测试
         /// </summary>
         public event EventHandler ESaveData;
 
-        public TX(int pFormFlag, string pParaName, string pComName, int pbaudrate, ushort pSartAddress, ushort pReadLength)
+        public TX(int pFormFlag, string pParaName, string pComName, int pbaudrate, ushort pStartAddress, ushort pReadLength)
         {
             FormFlag = pFormFlag;
             ParaName = pParaName;
             ComName = pComName;
             baudrate = pbaudrate;
-            SartAddress = pSartAddress;
+            StartAddress = pStartAddress;
             ReadLength = pReadLength;
 
             InitializeComponent();
