@@ -643,11 +643,11 @@ namespace 串口测试
         //保存EXCEL操作（参数菜单：保存）
         private void tbtn_save_Click(object sender, EventArgs e)
         {
-            // The Save form calls back through ChangeColor, and each click makes a new form with
+            // The Save form calls back through SaveChosen, and each click makes a new form with
             // its own subscription. StartPosition is set after Show, so it does not affect
             // placement.
             Save save = new Save();
-            save.ChangeColor += SaveExcelData;
+            save.SaveChosen += SaveExcelData;
             save.Show();
             save.StartPosition = FormStartPosition.CenterScreen;
 

@@ -649,7 +649,7 @@ namespace 串口测试
         private void tbtn_saveas_Click(object sender, EventArgs e)
         {
             Save frm = new Save();
-            frm.ChangeColor += SaveExcelData;
+            frm.SaveChosen += SaveExcelData;
             frm.Show();
             frm.StartPosition = FormStartPosition.CenterScreen;
         }

@@ -15,8 +15,8 @@ namespace 串口测试
             this.StartPosition = FormStartPosition.CenterScreen;
         }
 
-        public delegate void ChangeFormColor(bool topmost);
-        public event ChangeFormColor ChangeColor;
+        public delegate void SaveChoiceHandler(bool currentValue);
+        public event SaveChoiceHandler SaveChosen;
 
         /// <summary>
         /// 判断当前语言，译出相应的句子
@@ -40,7 +40,7 @@ namespace 串口测试
             if (chbCurrentValue.Checked)
             {
                 // With both boxes checked, the owner gets two calls: true here, then false below.
-                ChangeColor(true);
+                SaveChosen(true);
             }
             if (chbCurrentValue.Checked && !chbFileValue.Checked)
             {
@@ -48,7 +48,7 @@ namespace 串口测试
             }
             else if (chbFileValue.Checked)
             {
-                ChangeColor(false);
+                SaveChosen(false);
                 this.Close();
             }
             else
