@@ -342,8 +342,7 @@ namespace 串口测试
 
                 }
             }
-            Main f1 = (Main)MdiParent;
-            f1.disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
+            ((Main)MdiParent).disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
         }
 
         private void P1_Deactivate(object sender, EventArgs e)
@@ -353,8 +352,7 @@ namespace 串口测试
             // Closing here releases the port while another child window is active.
             mb.Close();
 
-            Main f1 = (Main)MdiParent;
-            f1.disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
+            ((Main)MdiParent).disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
         }
         //在表格操作界面写数据 dataGridView1
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -398,8 +396,7 @@ namespace 串口测试
                         else
                             ccell.Value = preEditValue;
 
-                        Main f1 = (Main)MdiParent;
-                        f1.disstatue(ParaName + "-->" + zdjcq);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + zdjcq);
                         return;
                     }
 
@@ -411,8 +408,7 @@ namespace 串口测试
                         else
                             ccell.Value = preEditValue;
 
-                        Main f1 = (Main)MdiParent;
-                        f1.disstatue(ParaName + "-->" + szzccfw);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + szzccfw);
                         return;
                     }
                     // Negative values such as -2 are sent as their 16-bit pattern 0xFFFE.
@@ -438,14 +434,12 @@ namespace 串口测试
                             else
                                 ccell.Value = writeValue;                      //不带格式
 
-                            Main f1 = (Main)MdiParent;
-                            f1.disstatue(ParaName + "-->" + szjcqcg + "-->" + mb.modbusStatus);
+                            ((Main)MdiParent).disstatue(ParaName + "-->" + szjcqcg + "-->" + mb.modbusStatus);
 
                         }
                         else
                         {
-                            Main f1 = (Main)MdiParent;
-                            f1.disstatue(ParaName + "-->" + dqjcqsb + "-->" + mb.modbusStatus);
+                            ((Main)MdiParent).disstatue(ParaName + "-->" + dqjcqsb + "-->" + mb.modbusStatus);
                         }
                     }
                     else
@@ -457,8 +451,7 @@ namespace 串口测试
                             ccell.Value = preEditValue;                      //不带格式
                         // On a failed write the cell reverts, because the drive's value is unknown
                         // to have changed.
-                        Main f1 = (Main)MdiParent;
-                        f1.disstatue(ParaName + "-->" + szjcqsb + "-->" + mb.modbusStatus);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + szjcqsb + "-->" + mb.modbusStatus);
                     }
                 }
                 catch
@@ -470,8 +463,7 @@ namespace 串口测试
                     else
                         ccell.Value = preEditValue;                      //不带格式
 
-                    Main f1 = (Main)MdiParent;
-                    f1.disstatue(ParaName + "-->" + sjwx);
+                    ((Main)MdiParent).disstatue(ParaName + "-->" + sjwx);
                 }
             }
         }
@@ -510,8 +502,7 @@ namespace 串口测试
                     // A hex cell still holding the database's text, without the "n." prefix, is
                     // restored to its own row's value, not to an earlier cell's.
                     preEditValue = ParaData[rIndex].currentvalue;
-                    Main f1 = (Main)MdiParent;
-                    f1.disstatue(ParaName + "-->" + sjwx);
+                    ((Main)MdiParent).disstatue(ParaName + "-->" + sjwx);
                 }
 
             }
@@ -557,20 +548,17 @@ namespace 串口测试
                         }
                         j++;
                     }
-                    Main f1 = (Main)MdiParent;
-                    f1.disstatue(ParaName + "-->" + sjgxz + "......" + timecount);
+                    ((Main)MdiParent).disstatue(ParaName + "-->" + sjgxz + "......" + timecount);
                 }
                 else
                 {
                     ErrComTimes++;
-                    Main f1 = (Main)MdiParent;
-                    f1.disstatue(ParaName + "-->" + gxsjsb + "-->" + mb.modbusStatus);
+                    ((Main)MdiParent).disstatue(ParaName + "-->" + gxsjsb + "-->" + mb.modbusStatus);
                 }
             }
             else
             {
-                Main f1 = (Main)MdiParent;
-                f1.disstatue(ParaName + "-->" + sbcs + ErrComTimes + "--> " + mb.modbusStatus);
+                ((Main)MdiParent).disstatue(ParaName + "-->" + sbcs + ErrComTimes + "--> " + mb.modbusStatus);
             }
         }
 

@@ -732,8 +732,7 @@ namespace 串口测试
         {
             // The status text goes to the MDI parent, so this form must be hosted inside Main as
             // an MDI child or the cast fails.
-            Main main = (Main)MdiParent;
-            main.disstatue(e.UserState.ToString());
+            ((Main)MdiParent).disstatue(e.UserState.ToString());
 
         }
 

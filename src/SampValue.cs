@@ -508,14 +508,12 @@ namespace 串口测试
 
                         // Status text goes to the MDI parent, which must be a Main form for this
                         // cast to succeed.
-                        Main Temp = (Main)MdiParent;
-                        Temp.disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjkcg + mb.modbusStatus);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjkcg + mb.modbusStatus);
 
                     }
                     else
                     {
-                        Main Temp = (Main)MdiParent;
-                        Temp.disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjksb + mb.modbusStatus);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjksb + mb.modbusStatus);
                         return false;
                     }
                 }
@@ -534,13 +532,11 @@ namespace 串口测试
                                 ReadValue[((StartAddress - 4096) + i * 64) / 8 + j, k] = ReadBuff[j * 8 + k];
                         }
 
-                        Main Temp = (Main)MdiParent;
-                        Temp.disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjkcg + mb.modbusStatus);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjkcg + mb.modbusStatus);
                     }
                     else
                     {
-                        Main Temp = (Main)MdiParent;
-                        Temp.disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjksb + mb.modbusStatus);
+                        ((Main)MdiParent).disstatue(ParaName + "-->" + dqcysj + "-->" + di + i.ToString() + sjksb + mb.modbusStatus);
                         return false;
                     }
                 }
@@ -549,8 +545,7 @@ namespace 串口测试
             }
             else
             {
-                Main Temp = (Main)MdiParent;
-                Temp.disstatue(ParaName + "-->" + ckczxx + "-->" + ckwdk);
+                ((Main)MdiParent).disstatue(ParaName + "-->" + ckczxx + "-->" + ckwdk);
                 return false;
             }
 
@@ -771,8 +766,7 @@ namespace 串口测试
             }
             //开通就显示通讯是否成功，所以放在外面。
 
-            Main Temp = (Main)MdiParent;
-            Temp.disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
+            ((Main)MdiParent).disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
         }
 
         private void SampValue_Deactivate(object sender, EventArgs e)
@@ -785,8 +779,7 @@ namespace 串口测试
             {
 
             }
-            Main Temp = (Main)MdiParent;
-            Temp.disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
+            ((Main)MdiParent).disstatue(ParaName + "-->" + ckczxx + "-->" + mb.modbusStatus);
         }
 
         private void sampData1ToolStripMenuItem_Click(object sender, EventArgs e)
