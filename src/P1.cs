@@ -213,7 +213,7 @@ namespace 串口测试
         private void FillTableText()
         {
             OpenFileDialog fileDialog = new OpenFileDialog();
-            string filePath = Application.StartupPath.ToString();
+            string filePath = Application.StartupPath;
             fileDialog.InitialDirectory = filePath;
             fileDialog.Filter = "数据文件(*.DAT)|*.DAT|All file( *.* )| *.*";
             fileDialog.FilterIndex = 1;
@@ -248,15 +248,15 @@ namespace 串口测试
                 string[] SValue = line.Split(charSeparators);
 
                 //提取每一行的数据
-                ParaData[i].defaultvalue = int.Parse(SValue[2].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].currentvalue = int.Parse(SValue[3].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].minvalue = int.Parse(SValue[4].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].maxvalue = int.Parse(SValue[5].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].operation = int.Parse(SValue[7].ToString(), System.Globalization.NumberStyles.Integer);
-                ParaData[i].dispformat = int.Parse(SValue[8].ToString(), System.Globalization.NumberStyles.HexNumber);
-                ParaData[i].description = SValue[6].ToString();
-                ParaData[i].name = SValue[0].ToString();
-                ParaData[i].address = SValue[1].ToString();
+                ParaData[i].defaultvalue = int.Parse(SValue[2], System.Globalization.NumberStyles.Integer);
+                ParaData[i].currentvalue = int.Parse(SValue[3], System.Globalization.NumberStyles.Integer);
+                ParaData[i].minvalue = int.Parse(SValue[4], System.Globalization.NumberStyles.Integer);
+                ParaData[i].maxvalue = int.Parse(SValue[5], System.Globalization.NumberStyles.Integer);
+                ParaData[i].operation = int.Parse(SValue[7], System.Globalization.NumberStyles.Integer);
+                ParaData[i].dispformat = int.Parse(SValue[8], System.Globalization.NumberStyles.HexNumber);
+                ParaData[i].description = SValue[6];
+                ParaData[i].name = SValue[0];
+                ParaData[i].address = SValue[1];
                 i++;
             }
             //将读出的提取每个数据显示到串口表格操作界面上
@@ -313,11 +313,11 @@ namespace 串口测试
                         // The low 7 bits of dispformat pick how the raw register is widened. 1
                         // sign-extends, so 0xFFFE becomes -2, and anything else keeps 65534.
                         if (ParaData[i].dispformat % 128 == 0)
-                            ParaData[i].currentvalue = (int)RevValue[i];
+                            ParaData[i].currentvalue = RevValue[i];
                         else if (ParaData[i].dispformat % 128 == 1)
                             ParaData[i].currentvalue = (short)RevValue[i];
                         else
-                            ParaData[i].currentvalue = (int)RevValue[i];
+                            ParaData[i].currentvalue = RevValue[i];
                     }
                     j = 0;
 
@@ -381,7 +381,7 @@ namespace 串口测试
                         string[] splitTxt = datatxt.Split(fendelineParameter);
                         // A hex cell without a '.' makes splitTxt[1] throw, and the catch below
                         // restores preEditValue.
-                        writeValue = int.Parse(splitTxt[1].ToString(), System.Globalization.NumberStyles.HexNumber);
+                        writeValue = int.Parse(splitTxt[1], System.Globalization.NumberStyles.HexNumber);
                     }
                     else
                     {
@@ -423,11 +423,11 @@ namespace 串口测试
                             //判断写入值的数据格式
                             writeValue = RevValue[0];
                             if (ParaData[cIndex].dispformat % 128 == 0)
-                                writeValue = (int)RevValue[0];
+                                writeValue = RevValue[0];
                             else if (ParaData[cIndex].dispformat % 128 == 1)
                                 writeValue = (short)RevValue[0];
                             else
-                                writeValue = (int)RevValue[0];
+                                writeValue = RevValue[0];
                             //判断显示格式
                             if (ParaData[cIndex].dispformat / 128 == 1)
                                 ccell.Value = "n." + writeValue.ToString("X"); //带格式
@@ -490,7 +490,7 @@ namespace 串口测试
                         string datatxt = ccell.Value.ToString();
                         char[] fendelineParameter = new char[1] { '.' };
                         string[] splitTxt = datatxt.Split(fendelineParameter);
-                        preEditValue = int.Parse(splitTxt[1].ToString(), System.Globalization.NumberStyles.HexNumber);
+                        preEditValue = int.Parse(splitTxt[1], System.Globalization.NumberStyles.HexNumber);
                     }
                     else
                     {
@@ -528,11 +528,11 @@ namespace 串口测试
                     for (i = 0; i < ReadLength; i++)
                     {
                         if (ParaData[i].dispformat % 128 == 0)
-                            ParaData[i].currentvalue = (int)RevValue[i];
+                            ParaData[i].currentvalue = RevValue[i];
                         else if (ParaData[i].dispformat % 128 == 1)
                             ParaData[i].currentvalue = (short)RevValue[i];
                         else
-                            ParaData[i].currentvalue = (int)RevValue[i];
+                            ParaData[i].currentvalue = RevValue[i];
                     }
                     j = 0;
                     ////显示数据////

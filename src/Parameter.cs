@@ -605,12 +605,11 @@ namespace 串口测试
             if (item != null)
             {
                 resources.ApplyResources(item, item.Name);
-                ToolStripMenuItem tsmi = item as ToolStripMenuItem;
-                if (tsmi.DropDownItems.Count > 0)
+                if (item.DropDownItems.Count > 0)
                 {
                     // Drop-down items are cast the same way, so a separator inside a submenu also
                     // throws.
-                    foreach (ToolStripMenuItem tsmiItem in tsmi.DropDownItems)
+                    foreach (ToolStripMenuItem tsmiItem in item.DropDownItems)
                     {
                         Loading(tsmiItem, resources);
                     }

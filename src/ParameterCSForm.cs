@@ -734,7 +734,6 @@ namespace 串口测试
         {
             timer1.Enabled = false;
             int rowsInd = 0;
-            DataGridViewRow tmpRow;
             DataGridView tmpDgv;
             ParameterInfoClass tmpDataRang;
 
@@ -750,38 +749,32 @@ namespace 串口测试
                 // blocks being contiguous and listed in ascending order.
                 foreach (DataGridViewRow dr in dgv_P001.Rows)
                 {
-                    tmpRow=(DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd ++;
                 }
                 foreach (DataGridViewRow dr in dgv_P051.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
                 foreach (DataGridViewRow dr in dgv_P101.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
                 foreach (DataGridViewRow dr in dgv_P151.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
                 foreach (DataGridViewRow dr in dgv_P201.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
                 foreach (DataGridViewRow dr in dgv_P251.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
                 CellColor(dgv_Pn,3);
@@ -801,8 +794,7 @@ namespace 串口测试
                 ReadPn(tmpDgv);
                 foreach (DataGridViewRow dr in tmpDgv.Rows)
                 {
-                    tmpRow = (DataGridViewRow)dr;
-                    dgv_Pn.Rows[rowsInd].Cells[3].Value = tmpRow.Cells[3].Value;
+                    dgv_Pn.Rows[rowsInd].Cells[3].Value = dr.Cells[3].Value;
                     rowsInd++;
                 }
             }

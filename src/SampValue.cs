@@ -380,12 +380,10 @@ namespace 串口测试
             {
                 resources.ApplyResources(item, item.Name);
 
-                ToolStripMenuItem temp_item = (ToolStripMenuItem)item;
-
-                if (temp_item.DropDownItems.Count > 0)
+                if (item.DropDownItems.Count > 0)
                 {
 
-                    foreach (ToolStripMenuItem c in temp_item.DropDownItems)
+                    foreach (ToolStripMenuItem c in item.DropDownItems)
                     {
                         Loading(c, resources);
                     }
@@ -592,7 +590,7 @@ namespace 串口测试
                 {
                     // Each register is kept as read, from 0 to 65535. For example, 0xFFFF is shown
                     // as 65535.
-                    SampValue1[icyz, j] = (UInt16)ReadValue[icyz, j];
+                    SampValue1[icyz, j] = ReadValue[icyz, j];
                 }
                 icyz++;
 
@@ -614,8 +612,8 @@ namespace 串口测试
                 // low word and the odd column is the high word. Each row yields 4 pairs.
                 for (int j = 0; j < 8; j = j + 2)
                 {
-                    SampValue2[icyz] = (Int32)ReadValue[ixuhao, j];
-                    SampValue3[icyz] = (Int32)ReadValue[ixuhao, j + 1];
+                    SampValue2[icyz] = ReadValue[ixuhao, j];
+                    SampValue3[icyz] = ReadValue[ixuhao, j + 1];
 
                     icyz++;
 
@@ -655,8 +653,8 @@ namespace 串口测试
             {
                 for (int j = 0; j < 8; j = j + 2)
                 {
-                    SampValue2[icyz] = (Int32)ReadValue[ixuhao, j];
-                    SampValue3[icyz] = (Int32)ReadValue[ixuhao, j + 1];
+                    SampValue2[icyz] = ReadValue[ixuhao, j];
+                    SampValue3[icyz] = ReadValue[ixuhao, j + 1];
 
                     icyz++;
 
