@@ -816,8 +816,7 @@ namespace 串口测试
                 // pairing savewjm uses.
                 if (string.IsNullOrEmpty(path))
                 {
-                    string path12 = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-                    path = path12 + "\\myfile.xls";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\myfile.xls";
                     wenjian[0] = path;
                     wenjian[1] = "myfile.xls";
                     //保存文件名
@@ -866,8 +865,7 @@ namespace 串口测试
                 string path = wenjian[0];
                 if (string.IsNullOrEmpty(path))
                 {
-                    string path12 = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-                    path = path12 + "\\myfile.xls";
+                    path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\myfile.xls";
                     wenjian[0] = path;
                     wenjian[1] = "myfile.xls";
                     //保存文件名
@@ -1147,16 +1145,15 @@ namespace 串口测试
         private void NpoiReadExcel(string strFileName)
         {
             IWorkbook workbook = null;
-            string st = strFileName;
             FileStream fs = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
             try
             {
                 // ".xlsx" is tested first because every ".xlsx" name also contains ".xls". In the
                 // other order, a 2007 workbook would be handed to the 2003 reader. A name containing
                 // neither gives no workbook, and the next line then fails.
-                if (st.IndexOf(".xlsx") > 0) // 2007版本
+                if (strFileName.IndexOf(".xlsx") > 0) // 2007版本
                     workbook = new XSSFWorkbook(fs);
-                else if (st.IndexOf(".xls") > 0) // 2003版本
+                else if (strFileName.IndexOf(".xls") > 0) // 2003版本
                     workbook = new HSSFWorkbook(fs);
                 ISheet sheet = workbook.GetSheetAt(0);//得到excel表中第一个工作表
 

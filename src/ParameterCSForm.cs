@@ -1146,7 +1146,6 @@ namespace 串口测试
         #endregion
         private void CellColor(DataGridView dgv, int colu)//显示不同颜色
         {
-            int tmpB = 0;
             String strV;
             String strD;
             foreach (DataGridViewRow row in dgv.Rows)
@@ -1156,7 +1155,6 @@ namespace 串口测试
                 // to the default.
                 strV =row.Cells[colu].Value.ToString().ToUpper();
                 strD = row.Cells[2].Value.ToString();
-                tmpB= (int)row.Cells[10].Value;
                 if (strV != strD)
                 {
                     row.Cells[colu].Style.ForeColor = System.Drawing.Color.Red;
@@ -1169,12 +1167,10 @@ namespace 串口测试
         }
         private void CellColor(DataGridViewRow row, int colu)//显示不同颜色
         {
-            int tmpB = 0;
             String strV;
             String strD;
             strV = row.Cells[colu].Value.ToString().ToUpper();
             strD = row.Cells[2].Value.ToString();
-            tmpB = (int)row.Cells[10].Value;
             if (strV != strD)
                 row.Cells[colu].Style.ForeColor = System.Drawing.Color.Red;
             else

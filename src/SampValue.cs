@@ -938,10 +938,6 @@ namespace 串口测试
             //显示打开文件对话框
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
 
-            //获取程序路径
-
-            string file1 = System.Windows.Forms.Application.StartupPath.ToString();
-
             openFileDialog1.Filter = "File(*.czd)|*.czd";
 
             openFileDialog1.FilterIndex = 1;
@@ -1096,9 +1092,7 @@ namespace 串口测试
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                String ss = saveFileDialog1.FileName.ToString();
-
-                String ssss = "";
+                String fileText = "";
 
                 //将datatable中的采集数据保存到文件
                 foreach (DataRow dr in dataSet1.Tables[0].Rows)
@@ -1107,14 +1101,14 @@ namespace 串口测试
                     {
                         // Every value is followed by a comma, so each line ends with a trailing
                         // empty field. The loader reads only 8 fields and ignores that one.
-                        ssss = ssss + dr[j + 1].ToString() + ",";
+                        fileText = fileText + dr[j + 1].ToString() + ",";
                     }
-                    ssss = ssss + "\r\n";
+                    fileText = fileText + "\r\n";
 
                 }
                 // The file is overwritten with the whole grid, one row per line, separated by
                 // CRLF.
-                File.WriteAllText(ss, ssss);
+                File.WriteAllText(saveFileDialog1.FileName, fileText);
                 MessageBox.Show(ybcwj);
             }
         }

@@ -136,18 +136,17 @@ namespace 串口测试.NewFolder1
             ISheet sheet;
             IRow row;
 
-            String fileExt = strFileName;
             //文件名，绝对或者相对路径
-            FileStream fs = new FileStream(fileExt, FileMode.Open, FileAccess.Read);
+            FileStream fs = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
             try
             {
                 // The ".xlsx" test must come first because ".xls" also matches any ".xlsx" name.
-                if (fileExt.IndexOf(".xlsx") > 0)
+                if (strFileName.IndexOf(".xlsx") > 0)
                 {
                     //把xlsx文件读入workbook变量里，之后就可以关闭了
                     book = new XSSFWorkbook(fs);
                 }
-                else if (fileExt.IndexOf(".xls") > 0)
+                else if (strFileName.IndexOf(".xls") > 0)
                 {
                     //把xls文件读入workbook变量里，之后就可以关闭了
                     book = new HSSFWorkbook(fs);
