@@ -679,26 +679,26 @@ namespace 串口测试
             if (tabControl1.SelectedTab == tpg_all)
             {
                 string okStr = "", faiStr = "", tipStr = "", errStr = "";              
-                ParameterInfoClass tmpDgv;
+                ParameterInfoClass tmpDataRang;
 
-                tmpDgv = (ParameterInfoClass)dgv_P001.Tag;
-                if (WritePn(dgv_P001) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
-                tmpDgv = (ParameterInfoClass)dgv_P051.Tag;
-                if (WritePn(dgv_P051) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
-                tmpDgv = (ParameterInfoClass)dgv_P101.Tag;
-                if (WritePn(dgv_P101) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
-                tmpDgv = (ParameterInfoClass)dgv_P151.Tag;
-                if (WritePn(dgv_P151) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
-                tmpDgv = (ParameterInfoClass)dgv_P201.Tag;
-                if (WritePn(dgv_P201) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
-                tmpDgv = (ParameterInfoClass)dgv_P251.Tag;
-                if (WritePn(dgv_P251) == 0) okStr = okStr + tmpDgv.ParameterName + " ";
-                else faiStr = faiStr + tmpDgv.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P001.Tag;
+                if (WritePn(dgv_P001) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P051.Tag;
+                if (WritePn(dgv_P051) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P101.Tag;
+                if (WritePn(dgv_P101) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P151.Tag;
+                if (WritePn(dgv_P151) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P201.Tag;
+                if (WritePn(dgv_P201) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
+                tmpDataRang = (ParameterInfoClass)dgv_P251.Tag;
+                if (WritePn(dgv_P251) == 0) okStr = okStr + tmpDataRang.ParameterName + " ";
+                else faiStr = faiStr + tmpDataRang.ParameterName + " ";
 
                 // The port is closed once after all six blocks instead of after each one.
                 mb.Close();
