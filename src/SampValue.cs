@@ -553,9 +553,7 @@ namespace 串口测试
 
         private void 位有符号ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(StartAddress, ReadLength);
-
-            if (!b) return;
+            if (!ReadDataFromCom1(StartAddress, ReadLength)) return;
 
             //显示读出的数据
             int icyz = 0;
@@ -578,9 +576,7 @@ namespace 串口测试
 
         private void 位无符号ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(StartAddress, ReadLength);
-
-            if (!b) return;
+            if (!ReadDataFromCom1(StartAddress, ReadLength)) return;
 
             //显示读出的数据
             int icyz = 0;
@@ -600,8 +596,7 @@ namespace 串口测试
 
         private void 位有符号ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(StartAddress, ReadLength);
-            if (!b) return;
+            if (!ReadDataFromCom1(StartAddress, ReadLength)) return;
 
             //显示读出的数据
             int icyz = 0;
@@ -642,9 +637,7 @@ namespace 串口测试
 
         private void 位无符号ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            bool b = ReadDataFromCom1(StartAddress, ReadLength);
-
-            if (!b) return;
+            if (!ReadDataFromCom1(StartAddress, ReadLength)) return;
 
             //显示读出的数据
             int icyz = 0;
