@@ -550,13 +550,12 @@ namespace 串口测试
             #region//变量名
             Set_dgvName(dgv_Un, isZH, dgvUnName, 0);
             Set_dgvName(dgv_Pn, isZH, dgvPnName,0);
-            Set_dgvName(dgv_P001, isZH, dgvPnName,0);
-            // The name offsets must match the block start rows in dgvRowsNum.
-            Set_dgvName(dgv_P051, isZH, dgvPnName, 50);
-            Set_dgvName(dgv_P101, isZH, dgvPnName, 100);
-            Set_dgvName(dgv_P151, isZH, dgvPnName, 150);
-            Set_dgvName(dgv_P201, isZH, dgvPnName, 200);
-            Set_dgvName(dgv_P251, isZH, dgvPnName, 250);
+            Set_dgvName(dgv_P001, isZH, dgvPnName, dgvRowsNum[0, 0]);
+            Set_dgvName(dgv_P051, isZH, dgvPnName, dgvRowsNum[0, 1]);
+            Set_dgvName(dgv_P101, isZH, dgvPnName, dgvRowsNum[0, 2]);
+            Set_dgvName(dgv_P151, isZH, dgvPnName, dgvRowsNum[0, 3]);
+            Set_dgvName(dgv_P201, isZH, dgvPnName, dgvRowsNum[0, 4]);
+            Set_dgvName(dgv_P251, isZH, dgvPnName, dgvRowsNum[0, 5]);
             #endregion
             ChangeFormText();
 
