@@ -989,10 +989,10 @@ namespace 串口测试
                 //更新到数据库中(采样数据)
                 foreach (DataRow dr in dataSet1.Tables[0].Rows)
                 {
-                    String[] ReadValueInt = new String[8];
+                    String[] ReadValueStr = new String[8];
                     for (int i = 0; i < 8; i++)
                     {
-                        ReadValueInt[i] = (dr[i + 1]).ToString();
+                        ReadValueStr[i] = (dr[i + 1]).ToString();
                     }
 
                     //保存数据（所有上位机内存数据都基于address）
@@ -1015,14 +1015,14 @@ namespace 串口测试
                         SqlCeCommand cmd = new SqlCeCommand(sql, conn);
                         cmd.Parameters.Clear();
                         //带参数的sql语句来更新数据
-                        cmd.Parameters.Add(new SqlCeParameter("@p0", ReadValueInt[0]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p1", ReadValueInt[1]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p2", ReadValueInt[2]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p3", ReadValueInt[3]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p4", ReadValueInt[4]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p5", ReadValueInt[5]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p6", ReadValueInt[6]));
-                        cmd.Parameters.Add(new SqlCeParameter("@p7", ReadValueInt[7]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p0", ReadValueStr[0]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p1", ReadValueStr[1]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p2", ReadValueStr[2]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p3", ReadValueStr[3]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p4", ReadValueStr[4]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p5", ReadValueStr[5]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p6", ReadValueStr[6]));
+                        cmd.Parameters.Add(new SqlCeParameter("@p7", ReadValueStr[7]));
                         cmd.Parameters.Add(new SqlCeParameter("@dizhi", dizhi));
                         //打开事务
                         SqlCeTransaction tx = conn.BeginTransaction();
