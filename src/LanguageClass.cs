@@ -456,33 +456,33 @@ namespace 串口测试
                 // Both alarm files are read as GB2312, including the English one. Line i of the
                 // English file is paired with line i of the Chinese file, so the two files must
                 // list the same codes in the same order.
-                string[] lines1 = File.ReadAllLines(StaticClass.AppPath + @"\zh-CN\alarm.txt", Encoding.GetEncoding("gb2312"));
+                string[] linesZH = File.ReadAllLines(StaticClass.AppPath + @"\zh-CN\alarm.txt", Encoding.GetEncoding("gb2312"));
 
-                string[] lines2 = File.ReadAllLines(StaticClass.AppPath + @"\en\alarm.txt", Encoding.GetEncoding("gb2312"));
+                string[] linesEN = File.ReadAllLines(StaticClass.AppPath + @"\en\alarm.txt", Encoding.GetEncoding("gb2312"));
 
                 // The array is sized from the Chinese file alone. A blank trailing line would make
                 // Convert.ToUInt16 throw and end loading at that entry.
-                AlarmClassList = new AlarmClass[lines1.Length];
+                AlarmClassList = new AlarmClass[linesZH.Length];
 
-                for (int i = 0; i < lines1.Length; i++)
+                for (int i = 0; i < linesZH.Length; i++)
 
                 {
 
                     AlarmClassList[i] = new AlarmClass();
 
-                    string[] strss = lines1[i].Split('=');
+                    string[] fields = linesZH[i].Split('=');
 
                     // Each line has the form "code=text". Only the text between the first and
                     // second '=' is kept, so a description containing '=' is cut short.
-                    AlarmClassList[i].val = Convert.ToUInt16(strss[0]);
+                    AlarmClassList[i].val = Convert.ToUInt16(fields[0]);
 
-                    AlarmClassList[i].nameZH = strss[1];
+                    AlarmClassList[i].nameZH = fields[1];
 
 
 
-                    strss = lines2[i].Split('=');
+                    fields = linesEN[i].Split('=');
 
-                    AlarmClassList[i].nameEN = strss[1];
+                    AlarmClassList[i].nameEN = fields[1];
 
                 }
 
