@@ -916,10 +916,7 @@ namespace 串口测试
             workbook.CreateSheet("Sheet1");
             HSSFSheet sheet = (HSSFSheet)workbook.GetSheet("Sheet1");
 
-            DataTable data = new DataTable();
-            data = dt;
-
-            int rowcout = data.Rows.Count;
+            DataTable data = dt;
 
             if (data == null)
                 return;
